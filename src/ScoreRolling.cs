@@ -17,12 +17,6 @@ public class ScoreRolling : MonoBehaviour
 
     public void showScore(int score, bool isAni, int gapScore = 5)
     {
-        // While hidden, the new score is not recorded.
-        if (!gameObject.activeSelf)
-        {
-            return;
-        }
-
         _targetScore = score;
         _gapScore = gapScore;
         if (isAni && gameObject.activeSelf)

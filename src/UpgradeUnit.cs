@@ -22,8 +22,7 @@ public class UpgradeUnit : MonoBehaviour {
         title.text = Config.weaponDoc[d.upgradeName].ToString();
         _curLevel = UpgradesSetting.instance.getSettingLevelByEnum(d.type);
         setLevel();
-        // AddListener adds a listener each time, so calling setData again on the same unit
-        // triggers onClick more than once.
+        buyBtn.onClick.RemoveListener(onClick);
         buyBtn.onClick.AddListener(onClick);
     }
     void setLevel()
