@@ -18,8 +18,17 @@ public static class Program
     {
         Start(args);
         string line;
-        while ((line = Console.ReadLine()) != null && Command(line))
+        while ((line = Console.ReadLine()) != null)
         {
+            try
+            {
+                if (!Command(line))
+                    return;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.GetBaseException().Message);
+            }
         }
     }
 
@@ -81,10 +90,10 @@ public static class Program
                 break;
             case "pause":
             case "resume":
-                Host.Pause(words[0] == "pause");
+                Host.Broadcast("OnApplicationPause", words[0] == "pause");
                 break;
             case "quit":
-                Host.Quit();
+                Host.Broadcast("OnApplicationQuit");
                 return false;
             default:
                 Console.WriteLine("unknown command");

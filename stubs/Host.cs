@@ -75,7 +75,6 @@ namespace UnityEngine
         public static void Frame(float dt = 1 / 60f)
         {
             frame++;
-            Time.deltaTime = dt;
             Time.realtimeSinceStartup += dt;
             foreach (MonoBehaviour m in Behaviours())
                 if (m.awoken && !m.started)
@@ -139,16 +138,11 @@ namespace UnityEngine
             return false;
         }
 
-        public static void Pause(bool paused)
+        // Sends an app message such as OnApplicationPause(bool) or OnApplicationQuit to every active script.
+        public static void Broadcast(string message, params object[] args)
         {
             foreach (MonoBehaviour m in Behaviours())
-                m.Send("OnApplicationPause", paused);
-        }
-
-        public static void Quit()
-        {
-            foreach (MonoBehaviour m in Behaviours())
-                m.Send("OnApplicationQuit");
+                m.Send(message, args);
         }
     }
 }

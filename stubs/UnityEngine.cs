@@ -212,7 +212,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public static Vector3 zero => new Vector3(0, 0, 0);
         public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
 
@@ -254,7 +253,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float realtimeSinceStartup { get; internal set; }
-        public static float deltaTime { get; internal set; }
     }
 
     public static class Screen
