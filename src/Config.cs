@@ -12,11 +12,21 @@ public static class Config {
             return Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified ? "cn" : "en";
         }
     }
+    static string _weaponPath;
+    static JsonData _weaponDoc;
     /// <summary>
-    /// Names and descriptions of the upgrades in the system language.
+    /// Names and descriptions of the upgrades in the system language, read once per language.
     /// </summary>
     public static JsonData weaponDoc
     {
-        get { return JsonMapper.ToObject(Resources.Load<TextAsset>(LANGUAGE_PATH + "/weapon").text); }
+        get
+        {
+            if (_weaponPath != LANGUAGE_PATH)
+            {
+                _weaponPath = LANGUAGE_PATH;
+                _weaponDoc = JsonMapper.ToObject(Resources.Load<TextAsset>(_weaponPath + "/weapon").text);
+            }
+            return _weaponDoc;
+        }
     }
 }
