@@ -114,6 +114,7 @@ public class ResizeLogoNotification : MonoBehaviour
 		screenWHFload.Clear ();
 		screenWHs.Clear ();
 		logoPoses.Clear ();
+		notificationPoses.Clear ();
 
 		logoTran = null;
 		NotificationTran = null;

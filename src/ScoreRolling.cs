@@ -19,7 +19,8 @@ public class ScoreRolling : MonoBehaviour
     {
         _targetScore = score;
         _gapScore = gapScore;
-        if (isAni && gameObject.activeSelf)
+        // The count runs upward only, so a lower score is shown at once.
+        if (isAni && gameObject.activeSelf && score >= _lastScore)
         {
             // A running count reads target and step each loop, so it carries on toward the new
             // values.

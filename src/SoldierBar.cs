@@ -24,7 +24,9 @@ public class SoldierBar : MonoBehaviour,IHead {
     public void refreshHP(float hp)
     {
         bar.tweenVal(hp);
-        // Each call starts a fresh fade-in, then a 0.5 s fade-out once it completes.
+        if(_curTween!=null)
+            _curTween.Kill();
+        // Each call stops the last fade and starts a fresh fade-in, then a 0.5 s fade-out once it completes.
         _curTween=DOTween.To(()=>cg.alpha,x=>cg.alpha=x,1 ,0.5f)
         .OnComplete(()=>{
             _curTween=DOTween.To(()=>cg.alpha,x=>cg.alpha=x,0 ,0.5f);

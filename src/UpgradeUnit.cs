@@ -44,7 +44,7 @@ public class UpgradeUnit : MonoBehaviour {
     }
     public void onClick()
     {
-        if (_curLevel >= _curData.ValAndPrice.Length)
+        if (_curLevel >= _curData.ValAndPrice.Length-1)
             return;
         
         // The level returned by upgrade becomes the new current level.

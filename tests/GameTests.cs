@@ -100,6 +100,10 @@ public class GameTests
         Host.Frame();
         rolling.hide();
         Assert.Equal("40", Text($"{Win}Score"));
+        rolling.show();
+        rolling.showScore(15, true, 5);
+        Host.Frame();
+        Assert.Equal("15", Text($"{Win}Score"));
     }
 
     [Fact]
