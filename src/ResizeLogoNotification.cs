@@ -6,7 +6,7 @@ using System.Collections.Generic;
 public class ResizeLogoNotification : MonoBehaviour 
 {
 	//查表取对应的屏幕分辨率和屏幕宽高比
-	List<float> screenWHFload = new List<float> ();
+	List<float> screenWHRatios = new List<float> ();
 	List<Vector2> screenWHs = new List<Vector2>();
 	List<Vector3> logoPoses = new List<Vector3>();
 	List<Vector3>notificationPoses = new List<Vector3>();
@@ -14,7 +14,7 @@ public class ResizeLogoNotification : MonoBehaviour
 	RectTransform logoTran;
 	RectTransform NotificationTran;
 
-	int curScreenWH;
+	int curScreenIdx;
 	/// <summary>
 	/// The lists are parallel and ordered by ascending width/height: index i in each belongs to the
 	/// same ratio, so new entries go into all four at the same position.
@@ -22,17 +22,17 @@ public class ResizeLogoNotification : MonoBehaviour
 	void InitPosDict()
 	{
 		//9:16
-		screenWHFload.Add (9f / 16f);
+		screenWHRatios.Add (9f / 16f);
 		//2:3
-		screenWHFload.Add (640f / 960f);
+		screenWHRatios.Add (640f / 960f);
 		//3:4
-		screenWHFload.Add (768f / 1024f);
+		screenWHRatios.Add (768f / 1024f);
 		//4:3
-		screenWHFload.Add (1024f / 768f);
+		screenWHRatios.Add (1024f / 768f);
 		//3:2
-		screenWHFload.Add (960f / 640f);
+		screenWHRatios.Add (960f / 640f);
 		//16:9
-		screenWHFload.Add (16f / 9f);
+		screenWHRatios.Add (16f / 9f);
 
 		//640x1136
 		screenWHs.Add (new Vector2(640f, 1136f));
@@ -67,31 +67,31 @@ public class ResizeLogoNotification : MonoBehaviour
 		notificationPoses.Add (new Vector3 (0f, 30f,0f));
 	}
 	/// <summary>
-	/// Picks the nearest listed ratio and leaves its index in curScreenWH for StartResize. Example:
+	/// Picks the nearest listed ratio and leaves its index in curScreenIdx for StartResize. Example:
 	/// 1.6 lies between 1.5 and 1.778; 1.778-1.6 = 0.178 exceeds 1.6-1.5 = 0.1, so index 4
 	/// (960x640) wins.
 	/// </summary>
 	Vector3 GetCurScreenLogoPos(float screenWH)
 	{
-		curScreenWH = 0;
-		while (curScreenWH < screenWHFload.Count) {
-			if (screenWHFload [curScreenWH] >= screenWH) {
+		curScreenIdx = 0;
+		while (curScreenIdx < screenWHRatios.Count) {
+			if (screenWHRatios [curScreenIdx] >= screenWH) {
 				break;
 			}
-			curScreenWH++;
+			curScreenIdx++;
 		}
 		//将查到比较相近的那个
-		if (curScreenWH - 1 >= 0) {
+		if (curScreenIdx - 1 >= 0) {
 			// Wider than every entry clamps to the last; narrower than the first keeps index 0; a
 			// tie keeps the wider entry.
-			if (curScreenWH >= screenWHFload.Count) {
-				curScreenWH--;
-			} else if (screenWHFload [curScreenWH] - screenWH <= screenWH - screenWHFload [curScreenWH - 1]) {
+			if (curScreenIdx >= screenWHRatios.Count) {
+				curScreenIdx--;
+			} else if (screenWHRatios [curScreenIdx] - screenWH <= screenWH - screenWHRatios [curScreenIdx - 1]) {
 			} else {
-				curScreenWH--;
+				curScreenIdx--;
 			}
 		}
-		return logoPoses [curScreenWH] ;
+		return logoPoses [curScreenIdx] ;
 	}
 	public void StartResize () 
 	{
@@ -100,7 +100,7 @@ public class ResizeLogoNotification : MonoBehaviour
 		Vector3 logoNewPos = GetCurScreenLogoPos(Screen.width / (float)Screen.height);
 		// The resolution and both positions must use the index just set by GetCurScreenLogoPos, so
 		// that call comes first.
-		GetComponent<CanvasScaler>().referenceResolution =screenWHs [curScreenWH];
+		GetComponent<CanvasScaler>().referenceResolution =screenWHs [curScreenIdx];
 		if (logoTran == null) {
 			logoTran = transform.FindChild ("Logo") as RectTransform;
 		}
@@ -109,9 +109,9 @@ public class ResizeLogoNotification : MonoBehaviour
 		if (NotificationTran == null) {
 			NotificationTran = transform.FindChild ("Notification") as RectTransform;
 		}
-		NotificationTran.anchoredPosition3D = notificationPoses [curScreenWH] ;
+		NotificationTran.anchoredPosition3D = notificationPoses [curScreenIdx] ;
 
-		screenWHFload.Clear ();
+		screenWHRatios.Clear ();
 		screenWHs.Clear ();
 		logoPoses.Clear ();
 		notificationPoses.Clear ();
