@@ -64,22 +64,22 @@ public class ShopView : MonoBehaviour
     {
         _created=true;
         List<UpgradesData> actionList = UpgradesSetting.instance._actionList;
-        RectTransform temp;
+        RectTransform icon;
         for (int i = 0; i < actionList.Count; i++)
         {
             if(i < iconList.Count)
-                temp = iconList[i];
+                icon = iconList[i];
             else
             {
-                temp=Instantiate(unitPrefab);
-                iconList.Add(temp);
-                temp.SetParent(root,false);
+                icon=Instantiate(unitPrefab);
+                iconList.Add(icon);
+                icon.SetParent(root,false);
             }
             // Icons are spaced by gap from x = 512; with the default gap of 300 the third icon
             // sits at 1112.
-            temp.anchoredPosition=gap*i+new Vector2(512,0);
-            temp.sizeDelta=size1;
-            temp.GetComponent<Image>().sprite=actionList[i].icon;
+            icon.anchoredPosition=gap*i+new Vector2(512,0);
+            icon.sizeDelta=size1;
+            icon.GetComponent<Image>().sprite=actionList[i].icon;
         }
         // Content width leaves one screen width plus 300 per extra icon, so both the first and
         // last icon can reach the centre; 4 icons give 900 + actualWidth.
@@ -105,30 +105,30 @@ public class ShopView : MonoBehaviour
         _lastImage.sizeDelta=size2;
         _curData=UpgradesSetting.instance._actionList[idx];
         int lv=UpgradesSetting.instance.getSettingLevelByEnum(_curData.type);
-        RectTransform temp;
+        RectTransform pip;
         // ValAndPrice holds one entry per level including level 0, so pips = Length - 1 and the
         // top level equals that count.
         int count=_curData.ValAndPrice.Length-1;
         // Pips are 40 apart and centred on zero; 5 pips give an offset of 80, so x runs -80, -40,
         // 0, 40, 80.
-        float gap=2*20*(count-1)*0.5f;
+        float offset=2*20*(count-1)*0.5f;
         for (int i = 0; i < count; i++)
         {
             if(i < levelList.Count)
-                temp = levelList[i];
+                pip = levelList[i];
             else
             {
-                temp=Instantiate(barUnitPrefab);
-                levelList.Add(temp);
-                temp.SetParent(barRoot,false);
+                pip=Instantiate(barUnitPrefab);
+                levelList.Add(pip);
+                pip.SetParent(barRoot,false);
             }
             levelList[i].gameObject.SetActive(true);
-            temp.anchoredPosition=new Vector2(-gap+i*2*20,0);
+            pip.anchoredPosition=new Vector2(-offset+i*2*20,0);
             // Pips at or above the current level are grey; level 2 lights the first two.
             if(i >= lv)
-                temp.GetComponent<Image>().color=gray;
+                pip.GetComponent<Image>().color=gray;
             else
-                temp.GetComponent<Image>().color=Color.white;
+                pip.GetComponent<Image>().color=Color.white;
         }
         // Hides pips left over from an item with more levels.
         for (int i = count; i < levelList.Count; i++)
