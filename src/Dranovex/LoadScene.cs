@@ -86,7 +86,6 @@ namespace Dranovex{
 					img.SetNativeSize ();
 				}
 			}
-			go = null;
 		}
 	}
 }
