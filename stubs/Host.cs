@@ -92,7 +92,6 @@ namespace UnityEngine
                     loads.Remove(op);
                     LoadScene(op.scene);
                     op.progress = 1;
-                    op.isDone = true;
                 }
             }
             foreach (GameObject o in objects.Where(o => !o.activeInHierarchy))

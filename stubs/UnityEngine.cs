@@ -165,9 +165,8 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal int frame;
         float _resumeAt;
-        AsyncOperation _wait;
 
-        internal bool ready => Time.realtimeSinceStartup >= _resumeAt && (_wait == null || _wait.isDone);
+        internal bool ready => Time.realtimeSinceStartup >= _resumeAt;
 
         // Runs to the next yield; false once the routine has ended.
         internal bool Step()
@@ -176,7 +175,6 @@ namespace UnityEngine
             if (!routine.MoveNext())
                 return false;
             _resumeAt = routine.Current is WaitForSeconds w ? Time.realtimeSinceStartup + w.seconds : 0;
-            _wait = routine.Current as AsyncOperation;
             return true;
         }
     }
@@ -192,7 +190,6 @@ namespace UnityEngine
         internal string scene;
         public bool allowSceneActivation = true;
         public float progress;
-        public bool isDone;
     }
 
     public struct Vector2
@@ -296,8 +293,7 @@ namespace UnityEngine
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
             if (typeof(T) == typeof(TextAsset))
             {
-                string text = File.Exists(file + ".json") ? file + ".json" : file + ".txt";
-                return File.Exists(text) ? (T)(Object)new TextAsset(File.ReadAllText(text)) : null;
+                return File.Exists(file + ".json") ? (T)(Object)new TextAsset(File.ReadAllText(file + ".json")) : null;
             }
             if (!File.Exists(file + ".png"))
                 return null;
@@ -328,17 +324,16 @@ namespace UnityEngine
     public class AudioSource : MonoBehaviour
     {
         public AudioClip clip;
-        public bool loop, mute, isPlaying;
+        public bool loop, mute;
         public float time;
 
         public void Play()
         {
-            isPlaying = true;
             if (!mute)
                 Debug.Log("sound " + clip.name + (loop ? " (loop)" : ""));
         }
 
-        public void Stop() => isPlaying = false;
+        public void Stop() { }
 
         public void PlayOneShot(AudioClip oneShot)
         {
